@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class GraggeDoorOpen : MonoBehaviour {
+    public GameObject GraggeDoor;
+    float IncreaseTime = 1f;
+    Vector3 doorpos = new Vector3(0f, 0f, 0f);
+
+    // Use this for initialization
+    void Start()
+    {
+        GraggeDoor = GameObject.FindGameObjectWithTag("Door");
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+        // doorpos starts at 0, so this condition is false at the start and the door does not move.
+        if(doorpos.y <= -5)
+        {
+            doorpos.y += Time.deltaTime * IncreaseTime;
+            GraggeDoor.transform.localPosition = new Vector3(GraggeDoor.transform.localPosition.x, doorpos.y, GraggeDoor.transform.localPosition.z);
+
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using UnityEngine;
+
+public class LockedButtonController : MonoBehaviour {
+
+    public int level = 1;
+    public bool isScale;
+	// Use this for initialization
+	void Start () {
+
+		print ("Constant.currentLevelGangster....."+Constant.currentLevelGangster);
+		print ("Constant.currentLevelGangster....."+Constant.currentLevel);
+	
+		if (Constant.currentPlayerMode == 0)
+		{
+			// The lock overlay stays visible only while the unlocked level for the current mode is
+			// below this button's level.
+			this.gameObject.SetActive(Constant.currentLevel >= level ? false: true);
+
+		}
+		else{
+			this.gameObject.SetActive(Constant.currentLevelGangster >= level ? false: true);
+
+		}
+
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	} 
+
+    public void UnlockLevel()
+    {
+        if (isScale)
+        {
+            Debug.Log("Watching Video Level : " + level);
+            FindObjectOfType<MainMenuScript>().DisableRewardedVideo();
+            // Subscribes just before showing the ad; the handler removes itself, so each completed
+            // video grants a single unlock.
+            ConsoliAds.onRewardedVideoAdCompletedEvent += RewardUnlockLevel;
+            ConsoliGSSUtills.showRewardedVideo();
+        }
+    }
+
+    void RewardUnlockLevel()
+    {
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardUnlockLevel;
+        FindObjectOfType<MainMenuScript>().EnableRewardedVideo();
+
+        if (Constant.currentPlayerMode == 0)
+        {
+            // Adds one to the unlocked level count for the current mode, both saved and in memory,
+            // then hides this lock.
+            PlayerPrefs.SetInt(Constant.level, PlayerPrefs.GetInt(Constant.level) + 1);
+            Constant.currentLevel++;
+        }
+        else
+        {
+            PlayerPrefs.SetInt(Constant.levelGangster, PlayerPrefs.GetInt(Constant.levelGangster) + 1);
+            Constant.currentLevelGangster++;
+        }
+        this.gameObject.SetActive(false);
+    }
+}
