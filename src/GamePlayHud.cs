@@ -21,7 +21,7 @@ public class GamePlayHud : MonoBehaviour
     [HideInInspector]
     public int bulletCounter;
     public GameObject _enviorment;
-    public EnemyModeHandler  _LevelLoader;
+    public LevelLoader  _LevelLoader;
     static int restartCount;
     public GameObject WatchVideoButton,WatchVideoToSkipButton,BackMirrorButton,BackMirrorButtonTransparent,HealthBar,_alarmingHealth,PauseDialog, LevelComplete, LevelFail, LoadingScreen,rateUs,Objectivedialog,TutorialObjectiveDialog;
     public GameObject[] GameplayMusic;
@@ -55,6 +55,7 @@ public class GamePlayHud : MonoBehaviour
     public static bool firing = false;
     static int rateCounter;
     int WatchVideoNum;
+    GameObject[] enemy;
     bool displayAdsOnce;
    private void Awake()
    {
@@ -118,6 +119,16 @@ public class GamePlayHud : MonoBehaviour
     public void FireBullets(bool fire)
     {
         shouldFire =  fire;
+        MiniGun_FireScript_Handler guns = Player.GetComponentInChildren<MiniGun_FireScript_Handler>();
+        if (fire)
+        {
+            guns.FireBullet(true);
+            firing = true;
+        }
+        else
+        {
+            StartCoroutine(StopFiring(guns));
+        }
     }
 
     IEnumerator AIStopFiring()
@@ -273,6 +284,10 @@ public class GamePlayHud : MonoBehaviour
         SoundManager.PlaySound(1);
         Player.SetActive(false);
         rateCounter++;
+        if (rateCounter % 2 == 0 && !Constant.GetRateUsStatus())
+        {
+            StartCoroutine(ShowRateUsDialog());
+        }
         Map.SetActive(false);
         // Levels 1 to 9 show the first child panel. Level 10 and above show the second panel with
         // the mode's mission-complete text.
@@ -319,6 +334,7 @@ public class GamePlayHud : MonoBehaviour
     public void ShowFailedDialog()
     {
         levelFailCounter++;
+        PlayerPrefs.SetInt("LEVELFAILCOUNTER", levelFailCounter);
         // The skip button is enabled only on even fail counts: 1st fail disabled, 2nd enabled, 3rd
         // disabled. The count starts from the value read from "LEVELFAILCOUNTER" in Awake.
         WatchVideoToSkipButton.GetComponent<Button>().interactable = (levelFailCounter % 2) == 0?true:false;
@@ -346,7 +362,7 @@ public class GamePlayHud : MonoBehaviour
        Player.SetActive(false);
        // FindGameObjectsWithTag returns only active objects, so enemies that are already hidden
        // are skipped.
-       GameObject[] enemy = GameObject.FindGameObjectsWithTag("Enemy");
+       enemy = GameObject.FindGameObjectsWithTag("Enemy");
         foreach(GameObject o in enemy)
         {
             o.SetActive(false);
@@ -491,14 +507,17 @@ public class GamePlayHud : MonoBehaviour
     }
     void OnEnable()
     {
+        ConsoliAds.onRewardedVideoAdCompletedEvent += RewardTheUser;
     }
 
     void OnDisable()
     {
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardTheUser;
     }
     public void WatchVideoClicked(int number)
     {
         WatchVideoNum = number;
+        ConsoliGSSUtills.showRewardedVideo();
     }
     void RewardTheUser()
     {
@@ -513,7 +532,13 @@ public class GamePlayHud : MonoBehaviour
         }
           break;
             case 1:
-                // Reward 1 respawns the car, then hides the fail screen 1 s later.
+                // Reward 1 brings back the car and the enemies the fail dialog hid, respawns the car,
+                // then hides the fail screen 1 s later.
+                Player.SetActive(true);
+                foreach (GameObject o in enemy)
+                {
+                    o.SetActive(true);
+                }
                 Player.GetComponent<HealthScript>().reSpawnPlayerCar();
                 StartCoroutine(hideLevelfailDialog());
                 break;

@@ -15,8 +15,8 @@ public class GraggeDoorOpen : MonoBehaviour {
     void Update()
     {
 
-        // doorpos starts at 0, so this condition is false at the start and the door does not move.
-        if(doorpos.y <= -5)
+        // The door rises from 0 to 5.
+        if(doorpos.y < 5)
         {
             doorpos.y += Time.deltaTime * IncreaseTime;
             GraggeDoor.transform.localPosition = new Vector3(GraggeDoor.transform.localPosition.x, doorpos.y, GraggeDoor.transform.localPosition.z);

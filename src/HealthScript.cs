@@ -35,6 +35,7 @@ public class HealthScript : MonoBehaviour
         {
             // Menu stays null outside the gameplay scene, so calls that use it need that scene.
             Menu = Object.FindObjectOfType<GamePlayHud>();
+            tutorial = Menu.isTutorial;
         }
     }
 
@@ -49,7 +50,7 @@ public class HealthScript : MonoBehaviour
         //SETTING HEALTH BAR STATUS  
         if (this.gameObject.tag == "Enemy")
         {
-            // tutorial is never set in this file, so this branch stays off unless set elsewhere.
+            // In the tutorial the first enemy falls to one hit.
             if (tutorial && Constant.EnemyTaskLevelBase == 3)
             {
                 currentHealth = -1;

@@ -68,6 +68,11 @@ public class MainMenuScript : MonoBehaviour, IGSSInAppPurchases
     {
         // Static, so it counts menu loads for the whole session across scene reloads.
         rateCounter++; 
+        if (rateCounter % 2 == 0 && !Constant.GetRateUsStatus())
+        {
+            StartCoroutine(ShowRateDialog());
+        }
+        LevelUnlock = UnlockLevelWithCoins;
 
         Debug.Log("Unlock Levels...." + PlayerPrefs.GetInt(Constant.level, 1));
         Debug.Log("Unlock Levels..levelGangster.." + PlayerPrefs.GetInt(Constant.levelGangster, 1));
@@ -125,6 +130,7 @@ public class MainMenuScript : MonoBehaviour, IGSSInAppPurchases
     public void WatchVideoClicked(int number)
     {
         watchVideoNum = number;
+        ConsoliGSSUtills.showRewardedVideo();
     }
 
     void RewardTheUser()
@@ -223,7 +229,7 @@ public class MainMenuScript : MonoBehaviour, IGSSInAppPurchases
 
         // The unlock only runs when the stored coins cover the price; otherwise the warning is
         // shown for 2 seconds.
-        if (VehicleManager.vehicleArray[localCarIndex].Price <= PlayerPrefs.GetInt(Constant.PlayerCoins))
+        if (VehicleManager.vehicleArray[CarEntry].Price <= PlayerPrefs.GetInt(Constant.PlayerCoins))
         {
             OnUnloackCarDialogPressed();
         }
@@ -238,14 +244,22 @@ public class MainMenuScript : MonoBehaviour, IGSSInAppPurchases
     {
         SoundManager.PlaySound(0);
         SoundManager.PlaySound(43);
-        VehicleManager.Unlockcar(0, localCarIndex);
+        VehicleManager.Unlockcar(0, CarEntry);
         // Refreshing hides the price panel and enables the select button for the now unlocked
         // vehicle.
         ShowDownHud(localCarIndex);
         // Coins are deducted after the unlock, using the same vehicle's price that
         // onUnlockCarPressed compared.
-        PlayerPrefs.SetInt(Constant.PlayerCoins, PlayerPrefs.GetInt(Constant.PlayerCoins) - VehicleManager.vehicleArray[localCarIndex].Price);
+        PlayerPrefs.SetInt(Constant.PlayerCoins, PlayerPrefs.GetInt(Constant.PlayerCoins) - VehicleManager.vehicleArray[CarEntry].Price);
         UpdateCoins();
+    }
+
+    /// <summary>
+    /// The vehicleArray entry of the shown car: ShowDownHud's entry, shifted by 5 in gangster mode.
+    /// </summary>
+    int CarEntry
+    {
+        get { return Constant.currentPlayerMode == 0 ? localCarIndex : localCarIndex + 5; }
     }
 
     public void NextCarshowPressed(int Count)
@@ -624,6 +638,26 @@ public class MainMenuScript : MonoBehaviour, IGSSInAppPurchases
             LevelUnlock();
             Constant.IsNeXtLevelUnlock = true;
             UpdateCoins();
+        }
+    }
+
+    /// <summary>
+    /// LevelUnlock: unlocks the next level of the current mode, saved and in memory, and hides its
+    /// lock.
+    /// </summary>
+    void UnlockLevelWithCoins()
+    {
+        if (Constant.currentPlayerMode == 0)
+        {
+            PlayerPrefs.SetInt(Constant.level, PlayerPrefs.GetInt(Constant.level) + 1);
+            Constant.currentLevel++;
+            allLevelLocks[Constant.currentLevel - 1].SetActive(false);
+        }
+        else
+        {
+            PlayerPrefs.SetInt(Constant.levelGangster, PlayerPrefs.GetInt(Constant.levelGangster) + 1);
+            Constant.currentLevelGangster++;
+            allLevelLocksNext[Constant.currentLevelGangster - 1].SetActive(false);
         }
     }
 
