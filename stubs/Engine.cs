@@ -77,7 +77,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            var clone = new GameObject(source.name) { tag = source.tag };
+            var clone = new GameObject(source.name, source.transform.GetType()) { tag = source.tag };
             clone.SetActive(parent != null && source.activeSelf);
             if (parent != null) clone.transform.SetParent(parent, false);
             clone.transform.localPosition = source.transform.localPosition;

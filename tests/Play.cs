@@ -41,16 +41,36 @@ static class Play
     }
 
     // A gameplay level, loaded as the menu leaves it: the mode, the level and the saved progress.
-    public static GamePlayHud Level(int mode, int level, int unlocked = 1)
+    public static GamePlayHud Level(int mode, int level, int unlocked = 1, int car = 0)
     {
         Fresh();
         PlayerPrefs.SetInt("SELECTED_LEVEL", level);
+        PlayerPrefs.SetInt("VehicleSelected", car);
         Constant.currentPlayerMode = mode;
         Constant.Selected_Level = level;
         Constant.currentLevel = Constant.currentLevelGangster = unlocked;
         Load(Constant.GameplayScreen);
         Run(0.3f);
         return Get<GamePlayHud>();
+    }
+
+    // A level whose objective the player closed: timer running, enemies out.
+    public static GamePlayHud Started(int mode, int level, int unlocked = 1)
+    {
+        GamePlayHud hud = Level(mode, level, unlocked);
+        Do("Canvas CloseObjectiveDialog");
+        Run(0.04f);
+        return hud;
+    }
+
+    public static MainMenuScript Menu(int coins = 1000, int level = 1)
+    {
+        Fresh();
+        PlayerPrefs.SetInt(Constant.PlayerCoins, coins);
+        PlayerPrefs.SetInt(Constant.level, level);
+        PlayerPrefs.SetInt(Constant.levelGangster, level);
+        Load(Constant.HomeScreen);
+        return Get<MainMenuScript>();
     }
 
     public static void Run(float seconds) => Program.Wait(seconds);
@@ -65,4 +85,6 @@ static class Play
     public static GameObject Go(string name) => GameObject.Find(name);
 
     public static bool Shown(string name) => Go(name) != null;
+
+    public static HealthScript Health(string name) => Go(name).GetComponent<HealthScript>();
 }

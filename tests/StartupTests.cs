@@ -27,4 +27,37 @@ public class StartupTests
         Assert.Equal("MainMenu", Scene);
         Assert.True(Shown("GameState"));
     }
+
+    [Fact]
+    public void GangsterFirstRunSavesOnlyItsLevelAndClearDataWipesTheSave()
+    {
+        Fresh();
+        Constant.currentPlayerMode = 1;
+        PlayerPrefs.SetInt("Coins", 5);
+        var state = new GameObject("State");
+        state.SetActive(false);
+        state.AddComponent<GameState>().Cleardata = true;
+        state.SetActive(true);
+        Assert.Equal(1, PlayerPrefs.GetInt("LevelGangster"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Coins"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Level"));
+    }
+
+    [Fact]
+    public void LoadingScreenLoadsTheCurrentSceneAfterTwoSecondsOnlyWhenAsked()
+    {
+        MainMenuScript menu = Menu();
+        menu.LoadingScreen.SetActive(true);
+        Run(3);
+        Assert.Equal(Constant.HomeScreen, Scene);
+        menu.LoadingScreen.SetActive(false);
+        Loading.tutorialFinished = true;
+        Constant.CurrentScene = "GameState";
+        menu.LoadingScreen.SetActive(true);
+        Assert.False(Loading.tutorialFinished);
+        Run(1.98f);
+        Assert.Equal(Constant.HomeScreen, Scene);
+        Run(0.04f);
+        Assert.Equal("GameState", Scene);
+    }
 }
