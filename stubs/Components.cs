@@ -25,7 +25,7 @@ namespace UnityEngine
 
     public class Collision
     {
-        public Collision(GameObject other, Vector3 point, Vector3 normal, Vector3 relativeVelocity)
+        internal Collision(GameObject other, Vector3 point, Vector3 normal, Vector3 relativeVelocity)
         {
             gameObject = other;
             contacts = new[] { new ContactPoint { point = point, normal = normal } };

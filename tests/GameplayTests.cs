@@ -105,6 +105,7 @@ public class GameplayTests
         Assert.False(hud.gameObject.activeSelf || Shown("MainCamera") || Shown("WirlPoolGarageDoor"));
         Assert.True(Shown("GarageCamera") && Shown("GarageDoor") && Shown("CutSceneCar1"));
         Assert.True(Get<SoundManager>().Sounds[44].isPlaying);
+        Assert.Equal("GarageAnimationLevel4", Go("GarageCamera").GetComponent<Animator>().state);
         Run(5.1f);
         Assert.True(hud.gameObject.activeSelf && Shown("MainCamera") && Shown("WirlPoolGarageDoor") && Shown("Enemy3"));
         Assert.False(Shown("GarageCamera") || Shown("CutSceneCar1"));
