@@ -134,8 +134,7 @@ namespace UnityEngine
             if (method == null) return;
             try
             {
-                object result = method.Invoke(b, method.GetParameters().Length == 0 ? null : new[] { argument });
-                if (result is IEnumerator routine) StartCoroutine((MonoBehaviour)b, routine);
+                method.Invoke(b, method.GetParameters().Length == 0 ? null : new[] { argument });
             }
             catch (TargetInvocationException e)
             {
