@@ -524,16 +524,24 @@ public class GamePlayHud : MonoBehaviour
         switch (WatchVideoNum)
         {
             case 0:
-                // Reward 0 unlocks the next level by the police progress key, under the same
+                // Reward 0 unlocks the next level by the current mode's progress key, under the same
                 // highest-level rule used on completion.
+                if (Constant.currentPlayerMode == 0)
+                {
                 if (Constant.currentLevel == SelectedLevel)
                 {
             PlayerPrefs.SetInt(Constant.level, Constant.currentLevel + 1);
         }
+                }
+                else if (Constant.currentLevelGangster == SelectedLevel)
+                {
+                    PlayerPrefs.SetInt(Constant.levelGangster, Constant.currentLevelGangster + 1);
+                }
           break;
             case 1:
-                // Reward 1 brings back the car and the enemies the fail dialog hid, respawns the car,
-                // then hides the fail screen 1 s later.
+                // Reward 1 brings back the car and the enemies the fail dialog hid, restores normal
+                // speed, respawns the car, then hides the fail screen 1 s later.
+                Time.timeScale = 1;
                 Player.SetActive(true);
                 foreach (GameObject o in enemy)
                 {

@@ -57,7 +57,7 @@ public class LockedButtonController : MonoBehaviour {
         }
         else
         {
-            PlayerPrefs.SetInt(Constant.levelGangster, PlayerPrefs.GetInt(Constant.levelGangster) + 1);
+            PlayerPrefs.SetInt(Constant.levelGangster, PlayerPrefs.GetInt(Constant.levelGangster, 1) + 1);
             Constant.currentLevelGangster++;
         }
         this.gameObject.SetActive(false);

@@ -655,7 +655,7 @@ public class MainMenuScript : MonoBehaviour, IGSSInAppPurchases
         }
         else
         {
-            PlayerPrefs.SetInt(Constant.levelGangster, PlayerPrefs.GetInt(Constant.levelGangster) + 1);
+            PlayerPrefs.SetInt(Constant.levelGangster, PlayerPrefs.GetInt(Constant.levelGangster, 1) + 1);
             Constant.currentLevelGangster++;
             allLevelLocksNext[Constant.currentLevelGangster - 1].SetActive(false);
         }

@@ -203,16 +203,20 @@ public class GameplayTests
         Assert.True(hud.BackMirrorButton.activeSelf);
     }
 
-    [Fact]
-    public void SkipVideoUnlocksTheNextLevelAndRespawnVideoBringsPlayBack()
+    [Theory]
+    [InlineData(0, "Level", "LevelGangster")]
+    [InlineData(1, "LevelGangster", "Level")]
+    public void SkipVideoUnlocksTheNextLevelOfTheModeAndRespawnVideoBringsPlayBackAtFullSpeed(int mode, string key, string otherKey)
     {
-        GamePlayHud hud = Started(0, 2, unlocked: 2);
+        GamePlayHud hud = Started(mode, 2, unlocked: 2);
         Do("Canvas WatchVideoClicked 0");
-        Assert.Equal(3, PlayerPrefs.GetInt(Constant.level));
+        Assert.Equal(3, PlayerPrefs.GetInt(key));
+        Assert.Equal(0, PlayerPrefs.GetInt(otherKey));
         Do("Car1 Damage 150");
         Run(4.1f);
         Assert.False(Shown("Car1") || Shown("Enemy1"));
         Do("Canvas WatchVideoClicked 1");
+        Assert.Equal(1, Time.timeScale);
         Assert.True(Shown("Car1") && Shown("Enemy1") && Shown("Enemy2"));
         Assert.Equal(50, Health("Car1").currentHealth);
         Assert.Equal(0.5f, hud.HealthBar.GetComponent<Image>().fillAmount);

@@ -123,14 +123,14 @@ public class MenuTests
     [InlineData(1, "Gangster", "LevelGangster")]
     public void LockVideoUnlocksTheNextLevelOfTheMode(int mode, string name, string key)
     {
-        Menu(level: 2);
+        Menu();
         Do("Canvas Play", "Canvas OnModeButtonPressed " + mode, "Canvas OnNextPressed");
+        Assert.False(Shown(name + "Lock1"));
+        Assert.True(Shown(name + "Lock2"));
+        Do(name + "Lock2 UnlockLevel");
+        Assert.Equal(2, PlayerPrefs.GetInt(key));
         Assert.False(Shown(name + "Lock2"));
         Assert.True(Shown(name + "Lock3"));
-        Do(name + "Lock3 UnlockLevel");
-        Assert.Equal(3, PlayerPrefs.GetInt(key));
-        Assert.False(Shown(name + "Lock3"));
-        Assert.True(Shown(name + "Lock4"));
     }
 
     [Fact]
@@ -151,14 +151,14 @@ public class MenuTests
     [InlineData(1, "Gangster", "LevelGangster")]
     public void CoinsUnlockTheNextLevelOnlyWhenTheyCoverIt(int mode, string name, string key)
     {
-        MainMenuScript menu = Menu(coins: 500, level: 2);
+        MainMenuScript menu = Menu(coins: 500);
         Do("Canvas Play", "Canvas OnModeButtonPressed " + mode, "Canvas OnNextPressed", "Canvas UnlockNextLevel");
-        Assert.Equal(3, PlayerPrefs.GetInt(key));
-        Assert.False(Shown(name + "Lock3"));
+        Assert.Equal(2, PlayerPrefs.GetInt(key));
+        Assert.False(Shown(name + "Lock2"));
         Assert.Equal("200", menu.PlayerCoins.text);
         Do("Canvas UnlockNextLevel");
-        Assert.Equal(3, PlayerPrefs.GetInt(key));
-        Assert.True(Shown(name + "Lock4"));
+        Assert.Equal(2, PlayerPrefs.GetInt(key));
+        Assert.True(Shown(name + "Lock3"));
         Assert.Equal("200", menu.PlayerCoins.text);
     }
 
@@ -225,7 +225,7 @@ public class MenuTests
         MainMenuScript menu = Menu();
         Do("Canvas buyItem 0", "Canvas buyItem 1", "Canvas buyItem 2");
         Assert.Equal(1, PlayerPrefs.GetInt(Constant.level));
-        Assert.Equal(1, PlayerPrefs.GetInt(Constant.levelGangster));
+        Assert.Equal(0, PlayerPrefs.GetInt(Constant.levelGangster));
         Assert.True(menu.unlockAllLevels.activeSelf);
         Assert.True(menu.RemoveAds.activeSelf);
     }

@@ -63,12 +63,14 @@ static class Play
         return hud;
     }
 
+    // The menu on a save as a first run writes it (coins and the police level), or with both
+    // modes' progress past level 1.
     public static MainMenuScript Menu(int coins = 1000, int level = 1)
     {
         Fresh();
         PlayerPrefs.SetInt(Constant.PlayerCoins, coins);
         PlayerPrefs.SetInt(Constant.level, level);
-        PlayerPrefs.SetInt(Constant.levelGangster, level);
+        if (level > 1) PlayerPrefs.SetInt(Constant.levelGangster, level);
         Load(Constant.HomeScreen);
         return Get<MainMenuScript>();
     }
