@@ -83,6 +83,13 @@ public static class Program
     public static void Click(string objectName, string method, string argument = null)
     {
         GameObject target = GameObject.Find(objectName);
+        // A lock that shows lies over its button and takes the touch.
+        if (target != null && Enumerable.Range(0, target.transform.childCount).Select(target.transform.GetChild)
+            .Any(c => c.gameObject.activeSelf && c.GetComponent<LockedButtonController>() != null))
+        {
+            Console.WriteLine("Locked: " + objectName);
+            return;
+        }
         MonoBehaviour component = target?.GetComponents<MonoBehaviour>().FirstOrDefault(c => Method(c, method, argument) != null);
         if (component == null)
         {
@@ -109,7 +116,7 @@ public static class Program
     static void Look(Transform t, string indent)
     {
         Text text = t.GetComponent<Text>();
-        Console.WriteLine(indent + t.name + (text != null ? " \"" + text.text + "\"" : ""));
+        Console.WriteLine(indent + t.name + (text != null ? " \"" + text.text + "\"" : "") + (t.GetComponent<Button>()?.interactable == false ? " (disabled)" : ""));
         for (int i = 0; i < t.childCount; i++)
         {
             if (t.GetChild(i).gameObject.activeSelf) Look(t.GetChild(i), indent + "  ");

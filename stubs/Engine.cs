@@ -298,7 +298,10 @@ namespace UnityEngine
 
         public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
 
-        public void LookAt(Transform target) => rotation = Quaternion.LookRotation(target.position - position);
+        public void LookAt(Transform target)
+        {
+            if (target != null) rotation = Quaternion.LookRotation(target.position - position);
+        }
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {

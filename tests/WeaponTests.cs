@@ -82,8 +82,9 @@ public class WeaponTests
         Do("hit Hammer Enemy1", "wait 0.1");
         Vector3 toEnemy = Go("Enemy1").transform.position - hammer.transform.position;
         Assert.Equal(1, Vector3.Dot(hammer.transform.rotation * Vector3.forward, toEnemy.normalized), 3);
-        Do("leave Hammer Enemy1");
+        Do("leave Hammer Enemy1", "wait 0.1");
         Assert.Equal(Quaternion.identity, hammer.transform.localRotation);
+        Assert.DoesNotContain("Error", Play.Console);
         Do("Hammer HammerHittedDone", "Hammer SetOriginal");
         Assert.False(hammer.GetComponent<Animator>().GetBool("HammerHit"));
         Assert.True(Go("HammerHitButton").GetComponent<Button>().interactable);
