@@ -305,6 +305,15 @@ public class GamePlayHud : MonoBehaviour
         CarControls.SetActive(false);
 
 
+        UnlockNextLevelOfMode();
+        _gpMusic[Constant.currentPlayerMode].SetActive(false);                                //For InGame Audio
+        _policeSiren.SetActive(false);
+
+
+   }
+
+    void UnlockNextLevelOfMode()
+    {
         if (Constant.currentPlayerMode==0) {
         // The next level unlocks only when the level just finished is the highest unlocked one, so
         // replaying an earlier level does not advance progress. Police (mode 0) and gangster
@@ -319,11 +328,7 @@ public class GamePlayHud : MonoBehaviour
              PlayerPrefs.SetInt(Constant.levelGangster, Constant.currentLevelGangster + 1);
         }
             }
-        _gpMusic[Constant.currentPlayerMode].SetActive(false);                                //For InGame Audio
-        _policeSiren.SetActive(false);
-
-
-   }
+    }
 
     IEnumerator ShowRateUsDialog()
     {
@@ -526,17 +531,7 @@ public class GamePlayHud : MonoBehaviour
             case 0:
                 // Reward 0 unlocks the next level by the current mode's progress key, under the same
                 // highest-level rule used on completion.
-                if (Constant.currentPlayerMode == 0)
-                {
-                if (Constant.currentLevel == SelectedLevel)
-                {
-            PlayerPrefs.SetInt(Constant.level, Constant.currentLevel + 1);
-        }
-                }
-                else if (Constant.currentLevelGangster == SelectedLevel)
-                {
-                    PlayerPrefs.SetInt(Constant.levelGangster, Constant.currentLevelGangster + 1);
-                }
+                UnlockNextLevelOfMode();
           break;
             case 1:
                 // Reward 1 brings back the car and the enemies the fail dialog hid, restores normal
