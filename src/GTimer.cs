@@ -46,8 +46,8 @@ public class GTimer : MonoBehaviour
                 // create the formated string
                 double tMin = System.Math.Round(minutes, 0);
                 double tSec = System.Math.Round(seconds, 0);
-                // Formats the unrounded floats, so {1:00} rounds itself; 59.6 seconds shows as 60.
-                timerLabel.text = string.Format("{0:00}:{1:00}", minutes, seconds).ToString();
+                // Shows whole seconds, so 59.6 seconds shows as 59.
+                timerLabel.text = string.Format("{0:00}:{1:00}", minutes, (int)seconds).ToString();
             }
             if (timerImage)
             {

@@ -57,6 +57,7 @@ public class GamePlayHud : MonoBehaviour
     int WatchVideoNum;
     GameObject[] enemy;
     bool displayAdsOnce;
+    bool levelCompleted;
    private void Awake()
    {
         UnityEngine.PlayerPrefs.SetInt("ChartBoastPart", 1);
@@ -249,8 +250,8 @@ public class GamePlayHud : MonoBehaviour
     public void UpdateScore(int score) {
         scoreAchieved += score;
         _scorePointsText.text = scoreAchieved.ToString() + "/" + _scorePerLevel[Constant.Selected_Level - 1];
-        // Each call that leaves the score at or above the target starts its own delayed
-        // completion.
+        // Each call that leaves the score at or above the target asks for the completion, which
+        // starts only once.
         if (scoreAchieved >= _scorePerLevel[Constant.Selected_Level - 1])
         {
         ShowLevelCompleteDialog();
@@ -258,7 +259,12 @@ public class GamePlayHud : MonoBehaviour
     }
     public void ShowLevelCompleteDialog()
     {
-              StartCoroutine(ShowLevelComplete());
+        // A later score or the last wave's end within the delay doesn't complete the level again.
+        if (!levelCompleted)
+        {
+            levelCompleted = true;
+            StartCoroutine(ShowLevelComplete());
+        }
     }
 
     IEnumerator ShowLevelComplete()

@@ -63,7 +63,7 @@ public class HealthScript : MonoBehaviour
             HealthBar.transform.localScale = pos;
 
             // The enabled check counts each kill once, since the component disables itself below.
-            if (currentHealth < 0 && this.gameObject.GetComponent<HealthScript>().enabled)
+            if (currentHealth <= 0 && this.gameObject.GetComponent<HealthScript>().enabled)
             {
                 Constant.EnemyTaskLevelBase--;
                 Menu.UpdateScore(1);
@@ -87,8 +87,9 @@ public class HealthScript : MonoBehaviour
             {
                 Menu.UpdateHeealth(currentHealth / startingHealth);
             }
-            // Death needs health below zero; exactly zero does not count.
-            if (currentHealth < 0)
+            // Death comes with the hit that takes health to zero or below; later hits don't fail the
+            // level again.
+            if (currentHealth <= 0 && currentHealth + damage > 0)
             {
                 if (Application.loadedLevelName == Constant.GameplayScreen)
                 {
@@ -109,9 +110,8 @@ public class HealthScript : MonoBehaviour
 
     IEnumerator HideCar()
     {
-        // Health stays negative only on the first call, so slow motion runs once; it is then set
-        // to 0.
-        if (currentHealth < 0)
+        // Called once for each death; slow motion runs and health is then set to 0.
+        if (currentHealth <= 0)
         {
             StartCoroutine(SlowTimescale());
             currentHealth = 0;

@@ -4,6 +4,8 @@ public class LockedButtonController : MonoBehaviour {
 
     public int level = 1;
     public bool isScale;
+    // The unlock waiting for its video; a video that does not complete leaves it subscribed.
+    static System.Action pendingUnlock;
 	// Use this for initialization
 	void Start () {
 
@@ -36,11 +38,19 @@ public class LockedButtonController : MonoBehaviour {
         {
             Debug.Log("Watching Video Level : " + level);
             FindObjectOfType<MainMenuScript>().DisableRewardedVideo();
-            // Subscribes just before showing the ad; the handler removes itself, so each completed
-            // video grants a single unlock.
-            ConsoliAds.onRewardedVideoAdCompletedEvent += RewardUnlockLevel;
+            // Subscribes just before showing the ad, in place of any unlock still waiting from a
+            // video that did not complete; the handler removes itself, so each completed video
+            // grants a single unlock.
+            ConsoliAds.onRewardedVideoAdCompletedEvent -= pendingUnlock;
+            pendingUnlock = RewardUnlockLevel;
+            ConsoliAds.onRewardedVideoAdCompletedEvent += pendingUnlock;
             ConsoliGSSUtills.showRewardedVideo();
         }
+    }
+
+    void OnDisable()
+    {
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardUnlockLevel;
     }
 
     void RewardUnlockLevel()

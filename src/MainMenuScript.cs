@@ -146,8 +146,8 @@ public class MainMenuScript : MonoBehaviour, IGSSInAppPurchases
                 break;
 
             case 1:
-                //In Level Selection Popup
-                int bonusLevel = Random.Range(Constant.currentLevel + 1, 11);
+                //In Level Selection Popup: a locked level of the current mode, or the last once all are open
+                int bonusLevel = Random.Range(Mathf.Min((Constant.currentPlayerMode == 0 ? Constant.currentLevel : Constant.currentLevelGangster) + 1, 10), 11);
                 PlayerPrefs.SetInt("SELECTED_LEVEL", bonusLevel);
                 Constant.Selected_Level = bonusLevel;
                 loadGameplayScene();

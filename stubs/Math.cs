@@ -131,6 +131,7 @@ namespace UnityEngine
 
         public static float Abs(float f) => Math.Abs(f);
         public static float Floor(float f) => MathF.Floor(f);
+        public static int Min(int a, int b) => Math.Min(a, b);
         public static float Repeat(float t, float length) => t - MathF.Floor(t / length) * length;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
 

@@ -63,7 +63,7 @@ public class GameplayTests
         enemy.Damage(60);
         Assert.Equal(0.4f, enemy.HealthBar.transform.localScale.z, 3);
         Assert.True(enemy.SmokeParticle.activeSelf);
-        enemy.Damage(40);
+        enemy.Damage(39);
         Assert.True(enemy.enabled);
         enemy.Damage(1);
         Assert.Equal(1, Constant.EnemyTaskLevelBase);
@@ -122,6 +122,7 @@ public class GameplayTests
     {
         GamePlayHud hud = Started(0, 2, unlocked: 2);
         hud.UpdateScore(10);
+        hud.UpdateScore(1);
         Run(2.9f);
         Assert.False(hud.LevelComplete.activeSelf);
         Run(0.1f);

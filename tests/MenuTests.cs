@@ -261,4 +261,16 @@ public class MenuTests
         Run(2);
         Assert.Equal(Constant.GameplayScreen, Scene);
     }
+
+    [Fact]
+    public void BonusLevelVideoPicksALevelOfTheModeUpToTheLast()
+    {
+        Menu(level: 10);
+        Do("Canvas WatchVideoClicked 1");
+        Assert.Equal(10, Constant.Selected_Level);
+        Menu(level: 10);
+        PlayerPrefs.SetInt(Constant.levelGangster, 1);
+        Do("Canvas Play", "Canvas OnModeButtonPressed 1", "Canvas WatchVideoClicked 1");
+        Assert.InRange(Constant.Selected_Level, 2, 10);
+    }
 }
