@@ -109,10 +109,10 @@ public class GTimer : MonoBehaviour
     }
 
     /// <summary>
-    /// Gets the remaing seconds.
+    /// Gets the remaining seconds.
     /// </summary>
-    /// <returns>The remaing seconds.</returns>
-    public float GetRemaingSeconds()
+    /// <returns>The remaining seconds.</returns>
+    public float GetRemainingSeconds()
     {
         return CurrentTime;
     }

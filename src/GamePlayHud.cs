@@ -231,9 +231,9 @@ public class GamePlayHud : MonoBehaviour
         }
     }
     
-    public void UpdateHeealth(float health)
+    public void UpdateHealth(float health)
     {
-        Debug.Log("UpdateHeealth....");
+        Debug.Log("UpdateHealth....");
         HealthBar.gameObject.GetComponent<Image>().fillAmount = health;
         // Health is treated as an image fill from 0 to 1. A value below 0.2 shows the low-health
         // warning.

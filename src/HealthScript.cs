@@ -20,7 +20,7 @@ public class HealthScript : MonoBehaviour
     public GameObject BackCameraObject;
     bool isBackCameraOn;
 
-    Vector3 pos;
+    Vector3 healthBarScale;
     bool tutorial;
     public GameObject Arrow1;
 
@@ -57,10 +57,10 @@ public class HealthScript : MonoBehaviour
                 Arrow1.SetActive(false);
             }
 
-            pos = HealthBar.transform.localScale;
+            healthBarScale = HealthBar.transform.localScale;
             // The health bar scales on z by the remaining fraction, e.g. 30 of 100 gives 0.3.
-            pos.z = currentHealth / startingHealth;
-            HealthBar.transform.localScale = pos;
+            healthBarScale.z = currentHealth / startingHealth;
+            HealthBar.transform.localScale = healthBarScale;
 
             // The enabled check counts each kill once, since the component disables itself below.
             if (currentHealth <= 0 && this.gameObject.GetComponent<HealthScript>().enabled)
@@ -85,7 +85,7 @@ public class HealthScript : MonoBehaviour
         {
             if (Application.loadedLevelName == Constant.GameplayScreen)
             {
-                Menu.UpdateHeealth(currentHealth / startingHealth);
+                Menu.UpdateHealth(currentHealth / startingHealth);
             }
             // Death comes with the hit that takes health to zero or below; later hits don't fail the
             // level again.
@@ -146,7 +146,7 @@ public class HealthScript : MonoBehaviour
     {
         // Respawns with half health, lifted 3 units and set upright.
         currentHealth = startingHealth / 2;
-        Menu.UpdateHeealth(currentHealth / startingHealth);
+        Menu.UpdateHealth(currentHealth / startingHealth);
         SmokeParticle.SetActive(false);
         transform.rotation = Quaternion.identity;
         transform.position = new Vector3(transform.position.x, transform.position.y + 3, transform.position.z);
@@ -160,6 +160,6 @@ public class HealthScript : MonoBehaviour
         {
             currentHealth = startingHealth;
         }
-        Menu.UpdateHeealth(currentHealth / startingHealth);
+        Menu.UpdateHealth(currentHealth / startingHealth);
     }
 }

@@ -10,7 +10,7 @@ public class LockedButtonController : MonoBehaviour {
 	void Start () {
 
 		print ("Constant.currentLevelGangster....."+Constant.currentLevelGangster);
-		print ("Constant.currentLevelGangster....."+Constant.currentLevel);
+		print ("Constant.currentLevel....."+Constant.currentLevel);
 	
 		if (Constant.currentPlayerMode == 0)
 		{

@@ -196,7 +196,7 @@ public class MainMenuScript : MonoBehaviour, IGSSInAppPurchases
         {
             // Gangster mode reads vehicleArray shifted by 5, so garage index 0 in that mode is
             // entry 5.
-            if (VehicleManager.vehicleArray[id].isLoacked == 1)
+            if (VehicleManager.vehicleArray[id].isLocked == 1)
             {
                 UnlockPrice.SetActive(true);
                 CarPrice.text = VehicleManager.vehicleArray[id].Price.ToString();
@@ -208,7 +208,7 @@ public class MainMenuScript : MonoBehaviour, IGSSInAppPurchases
         }
         else
         {
-            if (VehicleManager.vehicleArray[id + 5].isLoacked == 1)
+            if (VehicleManager.vehicleArray[id + 5].isLocked == 1)
             {
                 UnlockPrice.SetActive(true);
                 CarPrice.text = VehicleManager.vehicleArray[id + 5].Price.ToString();

@@ -14,14 +14,14 @@ public class PlayerHandler : MonoBehaviour
     void Awake()
     {
         // Defaults to 0 when nothing was saved; must be a valid _myPlayer index.
-        int VechileSelected = PlayerPrefs.GetInt("VehicleSelected", 0);
+        int vehicleSelected = PlayerPrefs.GetInt("VehicleSelected", 0);
         // Levels count from 1, so level 1 uses _spawnPosition[0].
-        _myPlayer[VechileSelected].transform.position = _spawnPosition[Constant.Selected_Level - 1].position;
-        _myPlayer[VechileSelected].transform.rotation = _spawnPosition[Constant.Selected_Level - 1].rotation;
-        _myPlayer[VechileSelected].SetActive(true);
-        _myPlayer[VechileSelected].GetComponent<RCC_CarControllerV3>().canControl = true;
-        _RCC_Camera.SetPlayerCar(_myPlayer[VechileSelected]);
-        Currenthammer=_myPlayer[VechileSelected].GetComponent<HealthScript>().Hammer;
+        _myPlayer[vehicleSelected].transform.position = _spawnPosition[Constant.Selected_Level - 1].position;
+        _myPlayer[vehicleSelected].transform.rotation = _spawnPosition[Constant.Selected_Level - 1].rotation;
+        _myPlayer[vehicleSelected].SetActive(true);
+        _myPlayer[vehicleSelected].GetComponent<RCC_CarControllerV3>().canControl = true;
+        _RCC_Camera.SetPlayerCar(_myPlayer[vehicleSelected]);
+        Currenthammer=_myPlayer[vehicleSelected].GetComponent<HealthScript>().Hammer;
     }
     public void EnableAnimatedLights(bool status)
     {

@@ -20,7 +20,7 @@ public static class VehicleManager
         /// <summary>
         /// 1 locked, 0 unlocked.
         /// </summary>
-        public int isLoacked
+        public int isLocked
         {
             get { return PlayerPrefs.GetInt("VehicleLocked" + index, index % 5 == 0 ? 0 : 1); }
         }
@@ -32,8 +32,8 @@ public static class VehicleManager
         new Vehicle(5, 0), new Vehicle(6, 700), new Vehicle(7, 1400), new Vehicle(8, 2100), new Vehicle(9, 2800)
     };
 
-    public static void Unlockcar(int isLoacked, int index)
+    public static void Unlockcar(int isLocked, int index)
     {
-        PlayerPrefs.SetInt("VehicleLocked" + index, isLoacked);
+        PlayerPrefs.SetInt("VehicleLocked" + index, isLocked);
     }
 }

@@ -86,8 +86,8 @@ public class MenuTests
     {
         MainMenuScript menu = Menu(coins: 1000);
         Do("Canvas Play", "Canvas OnModeButtonPressed " + mode, "Canvas NextCarshowPressed 1", "Canvas onUnlockCarPressed");
-        Assert.Equal(0, VehicleManager.vehicleArray[entry].isLoacked);
-        Assert.Equal(1, VehicleManager.vehicleArray[entry == 1 ? 6 : 1].isLoacked);
+        Assert.Equal(0, VehicleManager.vehicleArray[entry].isLocked);
+        Assert.Equal(1, VehicleManager.vehicleArray[entry == 1 ? 6 : 1].isLocked);
         Assert.Equal((1000 - price).ToString(), menu.PlayerCoins.text);
         Assert.True(menu.SelectVehicleButton.GetComponent<Button>().interactable);
     }
@@ -98,7 +98,7 @@ public class MenuTests
         MainMenuScript menu = Menu(coins: 400);
         Do("Canvas Play", "Canvas OnModeButtonPressed 0", "Canvas NextCarshowPressed 1", "Canvas onUnlockCarPressed");
         Assert.True(menu.NotEnoughCoins.activeSelf);
-        Assert.Equal(1, VehicleManager.vehicleArray[1].isLoacked);
+        Assert.Equal(1, VehicleManager.vehicleArray[1].isLocked);
         Assert.Equal("400", menu.PlayerCoins.text);
         Run(2);
         Assert.False(menu.NotEnoughCoins.activeSelf);
