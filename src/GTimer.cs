@@ -44,10 +44,8 @@ public class GTimer : MonoBehaviour
             if (timerLabel)
             {
                 // create the formated string
-                double tMin = System.Math.Round(minutes, 0);
-                double tSec = System.Math.Round(seconds, 0);
                 // Shows whole seconds, so 59.6 seconds shows as 59.
-                timerLabel.text = string.Format("{0:00}:{1:00}", minutes, (int)seconds).ToString();
+                timerLabel.text = string.Format("{0:00}:{1:00}", minutes, (int)seconds);
             }
             if (timerImage)
             {

@@ -348,7 +348,7 @@ public class GamePlayHud : MonoBehaviour
         PlayerPrefs.SetInt("LEVELFAILCOUNTER", levelFailCounter);
         // The skip button is enabled only on even fail counts: 1st fail disabled, 2nd enabled, 3rd
         // disabled. The count starts from the value read from "LEVELFAILCOUNTER" in Awake.
-        WatchVideoToSkipButton.GetComponent<Button>().interactable = (levelFailCounter % 2) == 0?true:false;
+        WatchVideoToSkipButton.GetComponent<Button>().interactable = levelFailCounter % 2 == 0;
         StartCoroutine(ShowDialog());
     }
 

@@ -63,6 +63,6 @@ public class GameState : MonoBehaviour
     IEnumerator LoadMenuScene()
     {
         yield return new WaitForSeconds(0.1f);
-        Application.LoadLevel("MainMenu");
+        Application.LoadLevel(Constant.HomeScreen);
     }
 }

@@ -16,11 +16,11 @@ public class LockedButtonController : MonoBehaviour {
 		{
 			// The lock overlay stays visible only while the unlocked level for the current mode is
 			// below this button's level.
-			this.gameObject.SetActive(Constant.currentLevel >= level ? false: true);
+			this.gameObject.SetActive(Constant.currentLevel < level);
 
 		}
 		else{
-			this.gameObject.SetActive(Constant.currentLevelGangster >= level ? false: true);
+			this.gameObject.SetActive(Constant.currentLevelGangster < level);
 
 		}
 

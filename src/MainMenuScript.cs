@@ -91,11 +91,11 @@ public class MainMenuScript : MonoBehaviour, IGSSInAppPurchases
         if (Constant.currentPlayerMode == 0)
         {
             // The unlock-all offer is shown only below level 10, the level the purchase stores.
-            unlockAllLevels.SetActive(Constant.currentLevel < 10 ? true : false);
+            unlockAllLevels.SetActive(Constant.currentLevel < 10);
         }
         else
         {
-            unlockAllLevelsNext.SetActive(Constant.currentLevelGangster < 10 ? true : false);
+            unlockAllLevelsNext.SetActive(Constant.currentLevelGangster < 10);
         }
     }
     public void ToggleCoinsPackDialog()
@@ -165,8 +165,8 @@ public class MainMenuScript : MonoBehaviour, IGSSInAppPurchases
         PageObj.transform.GetChild(pageVisible).gameObject.SetActive(false);
         pageVisible--;
         PageObj.transform.GetChild(pageVisible).gameObject.SetActive(true);
-        PrePageButton.SetActive(pageVisible == 0 ? false : true);
-        NextPageButton.SetActive(pageVisible == 5 ? false : true);
+        PrePageButton.SetActive(pageVisible != 0);
+        NextPageButton.SetActive(pageVisible != 5);
 
     }
 
@@ -176,8 +176,8 @@ public class MainMenuScript : MonoBehaviour, IGSSInAppPurchases
         PageObj.transform.GetChild(pageVisible).gameObject.SetActive(false);
         pageVisible++;
         PageObj.transform.GetChild(pageVisible).gameObject.SetActive(true);
-        PrePageButton.SetActive(pageVisible == 0 ? false : true);
-        NextPageButton.SetActive(pageVisible == 3 ? false : true);
+        PrePageButton.SetActive(pageVisible != 0);
+        NextPageButton.SetActive(pageVisible != 3);
     }
 
     public void AboutClicked()
@@ -426,9 +426,9 @@ public class MainMenuScript : MonoBehaviour, IGSSInAppPurchases
 
         // Runs every frame, so these two buttons always follow the current indices, whatever other
         // methods set.
-        PreButton.SetActive(localCarIndex == 0 ? false : true);
+        PreButton.SetActive(localCarIndex != 0);
 
-        PrePageButton.SetActive(pageVisible == 0 ? false : true);
+        PrePageButton.SetActive(pageVisible != 0);
 
     }
 

@@ -18,7 +18,7 @@ public class ScoringTextAnimationHandler : MonoBehaviour
     /// </summary>
     public void CreateText(int scorePoints)
     {
-        GameObject scoringText = Instantiate(_scoringText) as GameObject;
+        GameObject scoringText = Instantiate(_scoringText);
         scoringText.transform.SetParent(transform);
         scoringText.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
 
