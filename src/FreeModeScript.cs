@@ -46,7 +46,7 @@ public class FreeModeScript : MonoBehaviour
     {
         // Constant.EnemyTaskLevelBase is decremented by HealthScript when an enemy dies, so zero
         // means the current wave is cleared.
-        if (Constant.EnemyTaskLevelBase <= 00 && !isLevelComplete)
+        if (Constant.EnemyTaskLevelBase <= 0 && !isLevelComplete)
         {
             if (EnemyWaves > 1)
             {

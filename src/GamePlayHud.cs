@@ -60,7 +60,7 @@ public class GamePlayHud : MonoBehaviour
     bool levelCompleted;
    private void Awake()
    {
-        UnityEngine.PlayerPrefs.SetInt("ChartBoastPart", 1);
+        PlayerPrefs.SetInt("ChartBoastPart", 1);
        _enviorment.SetActive(true);
         SelectedLevel = Constant.Selected_Level;
        Time.timeScale = 1;
