@@ -58,10 +58,17 @@ public class LockedButtonController : MonoBehaviour {
         ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardUnlockLevel;
         FindObjectOfType<MainMenuScript>().EnableRewardedVideo();
 
+        AddUnlockedLevel();
+        this.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// Adds one to the unlocked level count for the current mode, both saved and in memory.
+    /// </summary>
+    public static void AddUnlockedLevel()
+    {
         if (Constant.currentPlayerMode == 0)
         {
-            // Adds one to the unlocked level count for the current mode, both saved and in memory,
-            // then hides this lock.
             PlayerPrefs.SetInt(Constant.level, PlayerPrefs.GetInt(Constant.level) + 1);
             Constant.currentLevel++;
         }
@@ -70,6 +77,5 @@ public class LockedButtonController : MonoBehaviour {
             PlayerPrefs.SetInt(Constant.levelGangster, PlayerPrefs.GetInt(Constant.levelGangster, 1) + 1);
             Constant.currentLevelGangster++;
         }
-        this.gameObject.SetActive(false);
     }
 }

@@ -642,21 +642,18 @@ public class MainMenuScript : MonoBehaviour, IGSSInAppPurchases
     }
 
     /// <summary>
-    /// LevelUnlock: unlocks the next level of the current mode, saved and in memory, and hides its
-    /// lock.
+    /// LevelUnlock: unlocks the next level of the current mode, as a lock's video does, and hides
+    /// its lock.
     /// </summary>
     void UnlockLevelWithCoins()
     {
+        LockedButtonController.AddUnlockedLevel();
         if (Constant.currentPlayerMode == 0)
         {
-            PlayerPrefs.SetInt(Constant.level, PlayerPrefs.GetInt(Constant.level) + 1);
-            Constant.currentLevel++;
             allLevelLocks[Constant.currentLevel - 1].SetActive(false);
         }
         else
         {
-            PlayerPrefs.SetInt(Constant.levelGangster, PlayerPrefs.GetInt(Constant.levelGangster, 1) + 1);
-            Constant.currentLevelGangster++;
             allLevelLocksNext[Constant.currentLevelGangster - 1].SetActive(false);
         }
     }
